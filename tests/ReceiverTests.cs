@@ -34,6 +34,10 @@ namespace IW7300Tool.Tests
                 Assert.Equal(2, r.Count);
                 Assert.Equal("1,2", r.Dequeue());
                 Assert.Equal("3,4", r.Dequeue());
+                board.Write("7,8\r\n");
+                for (int i = 0; i < 100 && raised < 3; i++) { Thread.Sleep(50); }
+                r.Clear();
+                Assert.Equal(0, r.Count);
 
                 Task.Delay(300).ContinueWith(t => board.Write("5,6\r\n"));
                 Assert.Equal("5,6", r.ReadLine(2000));
