@@ -12,7 +12,7 @@ namespace IW7300Tool
         public SerialPort sport = null;
         private Thread receiving_thread = null;
         private bool receiving_thread_loop = false;
-        private Queue<string> fifo = null;
+        private Queue<string> fifo = new Queue<string>();
         private Stopwatch sw = new Stopwatch();
 
         public event EventHandler Receive;
@@ -59,15 +59,15 @@ namespace IW7300Tool
 
         public int Count
         {
-            get { return fifo.Count; }
+            get { lock (fifo) { return fifo.Count; } }
         }
         public string Dequeue()
         {
-            return fifo.Dequeue();
+            lock (fifo) { return fifo.Dequeue(); }
         }
         public void Clear()
         {
-            fifo.Clear();
+            lock (fifo) { fifo.Clear(); }
         }
 
         private void stop_thread(Thread t)
@@ -83,9 +83,6 @@ namespace IW7300Tool
         }
         private void receiving_thread_func()
         {
-            // The queue is created on the reader thread, so Count, Dequeue and Clear need that
-            // thread to have started first.
-            fifo = new Queue<string>();
             receiving_thread_loop = true;
             while (receiving_thread_loop == true)
             {
@@ -103,7 +100,8 @@ namespace IW7300Tool
                     {
                         // Carriage returns and line feeds are removed, so a line is queued without
                         // its terminator.
-                        fifo.Enqueue(sport.ReadLine().Replace("\r", "").Replace("\n", ""));
+                        string line = sport.ReadLine().Replace("\r", "").Replace("\n", "");
+                        lock (fifo) { fifo.Enqueue(line); }
                         if (Receive != null)
                         {
                             Receive(this, new EventArgs());

@@ -39,6 +39,16 @@ namespace IW7300Tool.Tests
                 r.Clear();
                 Assert.Equal(0, r.Count);
 
+                // Lines that come in while the queue is being emptied are neither lost nor mixed up.
+                Task.Run(() => { for (int i = 0; i < 10000; i++) { board.Write(i + "\n"); } });
+                Stopwatch sw = Stopwatch.StartNew();
+                int n = 0;
+                while (n < 10000 && sw.ElapsedMilliseconds < 10000)
+                {
+                    if (r.Count > 0) { Assert.Equal((n++).ToString(), r.Dequeue()); }
+                }
+                Assert.Equal(10000, n);
+
                 Task.Delay(300).ContinueWith(t => board.Write("5,6\r\n"));
                 Assert.Equal("5,6", r.ReadLine(2000));
                 Thread.Sleep(300);
