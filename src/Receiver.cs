@@ -122,6 +122,7 @@ namespace IW7300Tool
             if (receiving_thread.IsAlive == false) { throw new Exception("Receiving thread is not aliveing."); }
             sw.Restart();
             long start = sw.ElapsedMilliseconds;
+            waiting_receiving_thread = false;
             do_readline = true;
             try
             {
