@@ -75,8 +75,7 @@ namespace IW7300Tool
         public ADCValues(long et, string csv)
         {
             etime = et;
-            string s = csv.Replace("\r\n", "");
-            string[] str = s.Split(','); 
+            string[] str = csv.Replace("\r\n", "").Split(',');
             adc_t1 = int.Parse(str[0]);
             adc_t2 = int.Parse(str[1]);
             adc_t3 = int.Parse(str[2]);

@@ -144,8 +144,7 @@ namespace IW7300Tool
                         throw new TimeoutException("Waiting for data.");
                     }
                 }
-                string str = sport.ReadLine().Replace("\r", "").Replace("\n", "");
-                return str;
+                return sport.ReadLine().Replace("\r", "").Replace("\n", "");
             }
             finally
             {
